@@ -57,7 +57,7 @@ namespace UnityEngine.SceneManagement
 
         static IEnumerable<MonoBehaviour> Scripts()
         {
-            return Components().OfType<MonoBehaviour>().ToList().Where(s => s.gameObject.activeInHierarchy);
+            return Components().OfType<MonoBehaviour>().Where(s => s.gameObject.activeInHierarchy);
         }
 
         internal static void Call(MonoBehaviour script, string method, object value)

@@ -21,10 +21,6 @@ namespace UnityEngine
         }
 
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
-        public static bool operator ==(Object a, Object b) { return ReferenceEquals(a, b); }
-        public static bool operator !=(Object a, Object b) { return !ReferenceEquals(a, b); }
-        public override bool Equals(object other) { return ReferenceEquals(this, other); }
-        public override int GetHashCode() { return base.GetHashCode(); }
 
         /// <summary>A GameObject leaves the scene with its children.</summary>
         public static void Destroy(Object obj)

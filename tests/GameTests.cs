@@ -74,29 +74,20 @@ public class GameTests
         Assert.Null(GameObject.Find("img_lives1"));
     }
 
-    [Fact]
-    public void TheKeyIsPickedUpAndShownOnTheHud()
+    /// <summary>The key is held, sounds and shows on the HUD; another item only vanishes.</summary>
+    [Theory]
+    [InlineData("key", true)]
+    [InlineData("coin", false)]
+    public void AnItemIsPickedUpAndOnlyTheKeyIsHeld(string item, bool held)
     {
         Level level = Play.Ready();
+        level.key.GetComponent<PickMeUp>().item_name = item;
         Play.Put(level.player, 3, 0.5f);
         level.Step(1);
-        Assert.True(level.inventory.has_key);
-        Assert.Contains("snd_pickup", AudioSource.played);
+        Assert.Equal(held, level.inventory.has_key);
+        Assert.Equal(held, AudioSource.played.Contains("snd_pickup"));
         Assert.Null(GameObject.Find("key"));
-        Assert.NotNull(GameObject.Find("img_key"));
-    }
-
-    [Fact]
-    public void AnotherItemOnlyVanishes()
-    {
-        Level level = Play.Ready();
-        level.key.GetComponent<PickMeUp>().item_name = "coin";
-        Play.Put(level.player, 3, 0.5f);
-        level.Step(1);
-        Assert.False(level.inventory.has_key);
-        Assert.DoesNotContain("snd_pickup", AudioSource.played);
-        Assert.Null(GameObject.Find("key"));
-        Assert.Null(GameObject.Find("img_key"));
+        Assert.Equal(held, GameObject.Find("img_key") != null);
     }
 
     [Fact]
