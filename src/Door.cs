@@ -22,7 +22,7 @@ public class Door : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Entering with the key spends it: destroy_door removes this door, and door_open swaps in the
+    /// Entering a closed door with the key spends it: destroy_door removes this door, and door_open swaps in the
     /// opened sprite. Once opened, each later entry hands this door's room and camera targets to
     /// GameCore.
     /// </summary>
@@ -36,7 +36,7 @@ public class Door : MonoBehaviour {
                 FindObjectOfType<PlayerInventory>().has_key = false;
                 Destroy(gameObject);
             }
-            if (door_open)
+            if (door_open && !door_opened)
             {
                 FindObjectOfType<PlayerInventory>().has_key = false;
                 door_opened = true;

@@ -131,6 +131,13 @@ public class GameTests
         Play.Put(level.player, 0, 0.5f);
         level.Step(1);
         Assert.False(level.btnDoor.activeSelf);
+
+        // Walking back through the opened door keeps a key picked up since.
+        level.inventory.has_key = true;
+        Play.Put(level.player, 6, 0.5f);
+        level.Step(1);
+        Assert.True(level.inventory.has_key);
+        Assert.True(level.btnDoor.activeSelf);
     }
 
     [Fact]
