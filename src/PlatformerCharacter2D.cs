@@ -39,7 +39,7 @@ public class PlatformerCharacter2D : MonoBehaviour
     {
         // True when the previous step ended in the air, so landing sends OnFall with the impact
         // speed.
-        bool tmp_grounded = !m_Grounded;
+        bool was_airborne = !m_Grounded;
         m_Grounded = false;
 
         // The player is grounded if a circlecast to the groundcheck position hits anything designated as ground
@@ -50,14 +50,11 @@ public class PlatformerCharacter2D : MonoBehaviour
             if (colliders[i].gameObject != gameObject)
             {
                 m_Grounded = true;
-                if (m_Grounded)
+                if (was_airborne)
                 {
-                    if (tmp_grounded)
-                    {
-                        // Sent once for each ground collider overlapped on the landing step. An
-                        // object named GameCore must exist, or Find returns null and this throws.
-                        GameObject.Find("GameCore").SendMessage("OnFall", m_Rigidbody2D.velocity.magnitude, SendMessageOptions.DontRequireReceiver);
-                    }
+                    // Sent once for each ground collider overlapped on the landing step. An
+                    // object named GameCore must exist, or Find returns null and this throws.
+                    GameObject.Find("GameCore").SendMessage("OnFall", m_Rigidbody2D.velocity.magnitude, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
