@@ -35,22 +35,21 @@ public static class HelperTools
 
         int minutes = (int)Mathf.Floor(timer / 60);
         int seconds = (int)(timer - minutes * 60);
-        float miliseconds = (timer - (minutes * 60 + seconds)) * 100;
-        int milisec = (int)miliseconds;
+        int hundredths = (int)((timer - (minutes * 60 + seconds)) * 100);
 
         string strmin;
         string strsec;
-        string strmillisec;
+        string strhundredths;
 
         strmin = minutes.ToString();
         strsec = seconds.ToString();
-        strmillisec = milisec.ToString();
+        strhundredths = hundredths.ToString();
 
         if (minutes < 10) strmin = "0" + strmin;
         if (seconds < 10) strsec = "0" + strsec;
-        if (milisec < 10) strmillisec = "0" + milisec;
+        if (hundredths < 10) strhundredths = "0" + hundredths;
 
-        return strmin + ":" + strsec + ":" + strmillisec;
+        return strmin + ":" + strsec + ":" + strhundredths;
     }
 
     /// <summary>
@@ -62,13 +61,9 @@ public static class HelperTools
         int minutes = (int)Mathf.Floor(timer / 60);
         int seconds = (int)(timer - minutes * 60);
 
-        string strmin;
         string strsec;
 
-        strmin = minutes.ToString();
         strsec = seconds.ToString();
-
-        if (minutes < 10) strmin = "0" + strmin;
 
         if (seconds == 0)
             return "go";
