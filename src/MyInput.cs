@@ -56,9 +56,9 @@ public class MyInput : MonoBehaviour {
         switch (button)
         {
             case "Jump":
-                bool tmp = btn_jump;
+                bool pressed = btn_jump;
                 btn_jump = false;
-                return tmp;
+                return pressed;
         }
 
         return false;
